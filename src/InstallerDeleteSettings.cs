@@ -66,7 +66,7 @@ namespace CustomActionDeleteFiles
                         {
                             // Matches by substring against the full path, case-sensitive, so any
                             // file whose name contains a kept name is also kept.
-                            if (!_newfiles.ToList().Any(x => file.Contains(x)))
+                            if (!_newfiles.Any(x => file.Contains(x)))
                             {
                                 // GetFiles returns full paths, and Path.Combine returns an
                                 // absolute second argument as it is, so this deletes that exact
@@ -102,7 +102,7 @@ namespace CustomActionDeleteFiles
                     {
                         foreach (var file in files)
                         {
-                            if (!_newfiles.ToList().Any(x => file.Contains(x)))
+                            if (!_newfiles.Any(x => file.Contains(x)))
                             {
                                 File.Delete(Path.Combine(path, file));
                             }
